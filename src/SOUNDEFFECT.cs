@@ -1,0 +1,17 @@
+public enum SOUNDEFFECT
+{
+    UITAP,
+    SLIDE,
+    JUMP,
+    NOCOINS,
+    ONUPGRADE,
+    DYING,
+    TIMETRAVEL,
+    COUNTDOWN,
+    ADDXP,
+    ADDCOIN,
+    SIDEJUMP,
+    ITEMUNLOCKED,
+    FAILED,
+    CHAIN
+}
