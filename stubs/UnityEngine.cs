@@ -38,9 +38,7 @@ namespace UnityEngine
         {
             if (obj is GameObject g && !g.destroyed)
             {
-                if (g.activeSelf)
-                    g.Send("OnDisable");
-                Engine.routines.RemoveAll(r => r.owner.gameObject == g);
+                g.SetActive(false);
                 g.GetComponents<Component>().ToList().ForEach(c => c.destroyed = true);
                 GameObject.all.Remove(g);
             }
