@@ -111,7 +111,7 @@ public class AICar : MonoBehaviour {
     IEnumerator SpeedDecreaser()
     {
         isSlowDown = true;
-        float mymax = currentSpeed - 20f;
+        float mymax = Mathf.Max(currentSpeed - 20f, 0f);
         while (currentSpeed > mymax)
         {
             if (canMove)
@@ -126,15 +126,15 @@ public class AICar : MonoBehaviour {
 
     public void OnSpeedUp()
     {
-        StopCoroutine(SpeedBooster());
-        StartCoroutine(SpeedBooster());
+        StopCoroutine("SpeedBooster");
+        StartCoroutine("SpeedBooster");
     }
 
     public void OnSlowDown()
     {
         // Set before the coroutine starts so that FixedUpdate's clamp uses this floor.
-        minSlowDown = currentSpeed - 20f;
-        StopCoroutine(SpeedDecreaser());
-        StartCoroutine(SpeedDecreaser());
+        minSlowDown = Mathf.Max(currentSpeed - 20f, 0f);
+        StopCoroutine("SpeedDecreaser");
+        StartCoroutine("SpeedDecreaser");
     }
 }

@@ -172,9 +172,11 @@ namespace UnityEngine
         internal bool started;
 
         /// <summary>Runs the routine at once up to its first yield.</summary>
-        public void StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
+
+        void StartCoroutine(IEnumerator routine, string methodName)
         {
-            Engine.Routine r = new Engine.Routine { owner = this, steps = routine };
+            Engine.Routine r = new Engine.Routine { owner = this, steps = routine, name = methodName };
             Engine.routines.Add(r);
             Engine.Advance(r);
         }
@@ -183,6 +185,19 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine)
         {
             Engine.routines.RemoveAll(r => r.steps == routine);
+        }
+
+        /// <summary>Starts the behaviour's own coroutine method by its name.</summary>
+        public void StartCoroutine(string methodName)
+        {
+            MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            StartCoroutine((IEnumerator)m.Invoke(this, null), methodName);
+        }
+
+        /// <summary>Stops every coroutine of this behaviour started by this name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            Engine.routines.RemoveAll(r => r.owner == this && r.name == methodName);
         }
 
         public void Invoke(string methodName, float time)
@@ -215,6 +230,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator steps;
+            public string name;
             public int frame;
             public double due;
         }
@@ -293,6 +309,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+        public static float Max(float a, float b) => a > b ? a : b;
     }
 
     public static class Debug

@@ -62,6 +62,15 @@ public class CarTests : SceneTest
             low = Math.Min(low, car.currentSpeed);
         }
         Assert.Equal(10f, low, 2);
+
+        AICar slow = Car(true, 1f);
+        Run(2);
+        slow.OnSlowDown();
+        for (int i = 0; i < 100; i++)
+        {
+            Engine.Step();
+            Assert.True(slow.GetComponent<Rigidbody>().velocity.z <= 0f);
+        }
     }
 
     [Fact]
