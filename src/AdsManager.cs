@@ -160,7 +160,7 @@ public class AdsManager : MonoBehaviour {
     {
         if (isSignedInToPlayGames)
         {
-            PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+            PlayGamesPlatform.Instance.ShowLeaderboardUI(GPGSIds.leaderboard_high_scores);
         }
         else
         {
@@ -175,7 +175,7 @@ public class AdsManager : MonoBehaviour {
         if (PlayGamesPlatform.Instance.localUser.authenticated)
         {
             // post score to board
-            PlayGamesPlatform.Instance.ReportScore(score, "YOUR_LEADERBOARD_ID", (bool success) => {
+            PlayGamesPlatform.Instance.ReportScore(score, GPGSIds.leaderboard_high_scores, (bool success) => {
 
                 Debug.Log("(Lollygagger) Leaderboard update success: " + success);
 
