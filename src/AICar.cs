@@ -111,8 +111,8 @@ public class AICar : MonoBehaviour {
     IEnumerator SpeedDecreaser()
     {
         isSlowDown = true;
-        float mymax = Mathf.Max(currentSpeed - 20f, 0f);
-        while (currentSpeed > mymax)
+        float mymin = Mathf.Max(currentSpeed - 20f, 0f);
+        while (currentSpeed > mymin)
         {
             if (canMove)
             {
